@@ -71,24 +71,25 @@ namespace ConsoleDemo4
             {
                 for (int nIndex = 0; nIndex < args.Length; nIndex++)
                 {
+                    short nValue;
                     // Three spaces are padded on so that Substring(0, 3) cannot run past the end
                     // of a short argument such as "/?" or "/x".
                     string Argument = args[nIndex].ToLower().Trim() + "   ";
-                    if (Argument.Substring(0, 3) == "/x:")
+                    if (Argument.Substring(0, 3) == "/x:" && Int16.TryParse(Argument.Substring(3), out nValue))
                     {
-                        m_nFrameXPos = Convert.ToInt16(Argument.Substring(3));
+                        m_nFrameXPos = nValue;
                     }
-                    else if (Argument.Substring(0, 3) == "/y:")
+                    else if (Argument.Substring(0, 3) == "/y:" && Int16.TryParse(Argument.Substring(3), out nValue))
                     {
-                        m_nFrameYPos = Convert.ToInt16(Argument.Substring(3));
+                        m_nFrameYPos = nValue;
                     }
-                    else if (Argument.Substring(0, 3) == "/w:")
+                    else if (Argument.Substring(0, 3) == "/w:" && Int16.TryParse(Argument.Substring(3), out nValue))
                     {
-                        m_nFrameWidth = Convert.ToInt16(Argument.Substring(3));
+                        m_nFrameWidth = nValue;
                     }
-                    else if (Argument.Substring(0, 3) == "/h:")
+                    else if (Argument.Substring(0, 3) == "/h:" && Int16.TryParse(Argument.Substring(3), out nValue))
                     {
-                        m_nFrameHeight = Convert.ToInt16(Argument.Substring(3));
+                        m_nFrameHeight = nValue;
                     }
                     else if (Argument.Substring(0, 2) == "/?")
                     {

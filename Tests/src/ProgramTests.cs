@@ -85,7 +85,8 @@ namespace Tests
                 Assert.DoesNotContain("Play again?", string.Join("\n", lines));
             }
 
-            using (Terminal terminal = new Terminal("ConsoleDemo4", "/x:0", "/y:0", "/w:10", "/h:5"))
+            // A value that is no number is passed over, and the game still starts.
+            using (Terminal terminal = new Terminal("ConsoleDemo4", "/x:0", "/y:0", "/w:10", "/h:5", "/y:abc"))
             {
                 string[] lines = terminal.WaitFor(9, "+------------------+");
                 Assert.Equal("+------------------+", lines[9]);
