@@ -22,8 +22,8 @@ namespace ConsoleDemo1
 			Display.GetConsoleTitleA();
 			Display.SetConsoleTitleA( ConsoleTitle );
 			Display.Cls();
-			Display.SetForeColor( Color.YELLOW );
-			Display.SetBackColor( Color.RED );
+			Display.SetForeColor( Color.Yellow );
+			Display.SetBackColor( Color.Red );
 			Display.HideCursor();
 			Display.SetCursorPosition( 0, 1 ); 
 			Console.WriteLine( "Press any key please, [ESCAPE] to break." );
@@ -130,8 +130,8 @@ namespace ConsoleDemo1
 					// and later console output appear grey on black.
 					if( KeyCode==(int)Keyboard.VK.Escape )
 					{
-						Display.SetForeColor( Color.GREY );
-						Display.SetBackColor( Color.BLACK );
+						Display.SetForeColor( Color.LightGray );
+						Display.SetBackColor( Color.Black );
 						Console.WriteLine( "\nBreak by user!" );
 					}
 				}

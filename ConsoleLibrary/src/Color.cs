@@ -12,11 +12,6 @@ namespace ConsoleLibrary
         LightCyan = 11,
         LightRed = 12,
         Yellow = 14,
-        White = 15,
-
-        BLACK = Black,
-        RED = Red,
-        GREY = LightGray,
-        YELLOW = Yellow
+        White = 15
     }
 }
