@@ -154,7 +154,7 @@ namespace ConsoleDemo1
 					Process.Sleep( 80 );
 				}
 			}
-			while( KeyCode!=27 );
+			while( KeyCode!=(int)Keyboard.VK.Escape );
 			// The cursor was hidden at start-up, so it is shown again on exit.
 			Display.ShowCursor();
 		}
