@@ -16,7 +16,7 @@ namespace ConsoleDemo2
 			Display.HideCursor();
 			for(j=0;j<16;j++)
 			{
-				Display.SetCursorPosition(8,(short)(j+4));
+				Display.SetCursorPosition(8,j+4);
 				Display.SetForeColor((Color)j);
 				for(i=0;i<16;i++)
 				{

@@ -6,8 +6,8 @@ namespace ConsoleDemo4
     public class CConsoleSnake
     {
         const char SNAKE_HEAD = '\u263A';
-        const char SNAKE_BODY = (char)79;
-        const char SNAKE_TARGET = (char)42;
+        const char SNAKE_BODY = 'O';
+        const char SNAKE_TARGET = '*';
         private string Copyright = "ConsoleSnake v1.00 (c)2004 by Sam Example. All rights reserved.";
 
         private int m_nPoints = 0;
