@@ -346,19 +346,19 @@ namespace ConsoleDemo4
 
         /// <summary>
         /// Positions are drawn from the same inner range as the start point. The draw is repeated
-        /// while the point lies on any snake element, because ok is true when it hits the snake.
+        /// while the point lies on any snake element.
         /// </summary>
         private SnakePoint NewSnakeTarget()
         {
             SnakePoint newSnakeTarget;
             Random rnd = new Random();
-            bool ok = false;
+            bool onSnake = false;
             do
             {
                 newSnakeTarget.xPos = rnd.Next(m_nFrameWidth - 2) + 1 + m_nFrameXPos;
                 newSnakeTarget.yPos = rnd.Next(m_nFrameHeight - 2) + 1 + m_nFrameYPos;
-                ok = CheckSnakePoint(newSnakeTarget);
-            } while (ok);
+                onSnake = CheckSnakePoint(newSnakeTarget);
+            } while (onSnake);
 
             Display.SetForeColor(m_ColTarget);
             Display.SetCursorPosition(newSnakeTarget.xPos, newSnakeTarget.yPos);
