@@ -106,7 +106,7 @@ namespace ConsoleDemo4
                         Console.WriteLine("Wrong argument {0}", Argument);
                     }
                 }
-
+            }
 
             // The width is clamped to 20..80 and the height to 10..50, then the position is pulled
             // back so the frame fits in 80x50 cells. For example, /x:60 with width 50 moves the
@@ -134,7 +134,6 @@ namespace ConsoleDemo4
             if (m_nFrameYPos + m_nFrameHeight > 50)
             {
                 m_nFrameYPos = 50 - m_nFrameHeight;
-            }
             }
             // Each round returns whether the player asked to play again, so the loop ends after
             // Esc or an answer of no.
